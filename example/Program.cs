@@ -62,6 +62,9 @@ public static class Program
                 foreach (var o in Engine.objects.Where(o => o.activeSelf))
                     Console.WriteLine($"  {o.name} {o.transform.position} {o.GetComponent<TMP_Text>()?.text}{o.GetComponent<Image>()?.fillAmount}");
                 break;
+            default:
+                Console.WriteLine("unknown command: " + line);
+                break;
         }
     }
 
