@@ -53,7 +53,7 @@ public class AudioManager : MonoBehaviour
 
     public void Play(string name)
     {
-        SoundController s = Array.Find(sounds, SoundController => SoundController.name == name);
+        SoundController s = Array.Find(sounds, sound => sound.name == name);
 
         // An unknown name plays nothing.
         if (s == null)
